@@ -1,0 +1,32 @@
+using UnityEngine;
+
+/// <summary>
+/// Keeps a fixed world width visible across screen shapes by resizing the camera every frame.
+/// </summary>
+public class ScaleToWidth : MonoBehaviour
+{
+    public float screenWorldWidth = 4.4f;
+
+    private float defaultOrthoGraphicSize;
+
+    // Use this for initialization
+    void Start()
+    {
+        defaultOrthoGraphicSize = Camera.main.orthographicSize;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Example: width 4.4 with aspect 0.5 gives size 17.6.
+        Camera.main.orthographicSize = screenWorldWidth / Camera.main.aspect * 2;
+    }
+
+    /// <summary>
+    /// Only holds until the next Update unless this component is disabled.
+    /// </summary>
+    public void returnToDefaultWitdth()
+    {
+        Camera.main.orthographicSize = defaultOrthoGraphicSize;
+    }
+}
