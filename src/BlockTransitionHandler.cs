@@ -19,6 +19,7 @@ public class BlockTransitionHandler : MonoBehaviour
     public GameObject blinkAd;
 
     private bool playedSound = false;
+    private bool sentAdMetrics = false;
 
     // Use this for initialization
     void Start()
@@ -58,7 +59,12 @@ public class BlockTransitionHandler : MonoBehaviour
                             { "watchedAd", true }
                         };
 
-                        Analytics.CustomEvent("AdWatchMetrics", parameters);
+                        // Sent once, though this branch runs every frame the BlinkAd is shown.
+                        if (!sentAdMetrics)
+                        {
+                            Analytics.CustomEvent("AdWatchMetrics", parameters);
+                            sentAdMetrics = true;
+                        }
 
                         // If no ad is ready, the fallback BlinkAd is moved on screen instead of
                         // changing scene.
