@@ -70,6 +70,7 @@ public class CreateAd : MonoBehaviour
             PlayGamesPlatform.Instance.Events.IncrementEvent("EVENT_ID_2", 1);
         }
 
+        hasNotTriggeredAd = false;
         AudioSource.PlayClipAtPoint(pressSound, new Vector3(0, 0, -10));
         print("sending analytics");
 
@@ -78,6 +79,9 @@ public class CreateAd : MonoBehaviour
         blockTransition.GetComponent<BlockTransitionHandler>().triggerAdInstead = false;
 
         blockTransition.GetComponent<BlockTransitionHandler>().exitingScreen = true;
+
+        spareButton.transform.position = new Vector3(transform.position.x, -20, transform.position.z);
+        adButton.transform.position = new Vector3(transform.position.x, -20, transform.position.z);
 
         Dictionary<string, object> parameters = new Dictionary<string, object>
         {

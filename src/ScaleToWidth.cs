@@ -18,8 +18,8 @@ public class ScaleToWidth : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Example: width 4.4 with aspect 0.5 gives size 17.6.
-        Camera.main.orthographicSize = screenWorldWidth / Camera.main.aspect * 2;
+        // The size is half the visible height: width 4.4 with aspect 0.5 gives size 4.4.
+        Camera.main.orthographicSize = screenWorldWidth / Camera.main.aspect / 2;
     }
 
     /// <summary>

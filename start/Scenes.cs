@@ -44,7 +44,8 @@ public static class Scenes
         GameObject camera = Make("MainCamera", 0, 0, "MainCamera");
         camera.transform.position = new Vector3(0, 0, -10);
         camera.AddComponent<Camera>();
-        camera.AddComponent<ScaleToWidth>();
+        // Wide enough to show both poles at home.
+        camera.AddComponent<ScaleToWidth>().screenWorldWidth = 17.6f;
 
         Make("ScreenShaker").AddComponent<ScreenShake>();
 

@@ -13,7 +13,7 @@ public class JobTests : GameTest
         foreach (string scene in new[] { "Scenes/TitleScreen", "Scenes/Game", "Scenes/Ad" })
         {
             Run($"load {scene}", "wait 0.1");
-            Assert.Equal(4.4f / (1080f / 1920) * 2, Camera.main.orthographicSize, 3);
+            Assert.Equal(Get<ScaleToWidth>("MainCamera").screenWorldWidth, 2 * Camera.main.orthographicSize * Camera.main.aspect, 3);
         }
     }
 
