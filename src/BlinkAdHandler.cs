@@ -41,7 +41,7 @@ public class BlinkAdHandler : MonoBehaviour
     /// </summary>
     public void PositionButtons()
     {
-        scaleToWidthHolder.GetComponent<ScaleToWidth>().returnToDefaultWitdth();
+        scaleToWidthHolder.GetComponent<ScaleToWidth>().returnToDefaultWidth();
         skipButton.transform.localPosition = new Vector3(-148f, -224f, 0f);
         findOutButton.transform.localPosition = new Vector3(151f, -219f, 0f);
     }

@@ -25,7 +25,7 @@ public class ScaleToWidth : MonoBehaviour
     /// <summary>
     /// Only holds until the next Update unless this component is disabled.
     /// </summary>
-    public void returnToDefaultWitdth()
+    public void returnToDefaultWidth()
     {
         Camera.main.orthographicSize = defaultOrthoGraphicSize;
     }
